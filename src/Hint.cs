@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class Hint : MonoBehaviour
+{
+    /// <summary>
+    /// Makes the hint show only on the first player entry.
+    /// </summary>
+    private bool _flag = true;
+    [SerializeField] private GameObject _hintWindow;
+    private void OnTriggerEnter(Collider other)
+    {
+        if(other.CompareTag("Player") && _flag)
+        {
+            _flag = false;
+            _hintWindow.SetActive(true);
+            // Pauses the game until CloseHint restores normal speed.
+            Time.timeScale=0f;
+        }
+    }
+    public void CloseHint()
+    {
+        _hintWindow.SetActive(false);
+        Time.timeScale = 1f;
+    }
+}
