@@ -7,9 +7,7 @@ public class AuidoAmbient : MonoBehaviour
 
     private void Awake()
     {
-        // Random.Range with ints excludes the upper bound, so only the first two wind clips are
-        // ever picked; the array needs at least two entries.
-        _source.clip = _winds[Random.Range(0, 2)];
+        _source.clip = _winds[Random.Range(0, _winds.Length)];
         _source.Play();
     }
 }
