@@ -251,7 +251,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float deltaTime;
     }
 
     public static class Mathf
@@ -284,7 +283,7 @@ namespace UnityEngine
         /// </summary>
         public static void Frame(float seconds)
         {
-            Time.deltaTime = seconds * Time.timeScale;
+            float deltaTime = seconds * Time.timeScale;
             foreach (var script in GameObject.Live<MonoBehaviour>().Where(s => !s._awoken))
             {
                 script._awoken = true;
@@ -299,7 +298,7 @@ namespace UnityEngine
             {
                 script.Send("Update");
             }
-            Now += Time.deltaTime;
+            Now += deltaTime;
             foreach (var c in Coroutines.Where(c => c.at <= Now).ToList())
             {
                 if (Coroutines.Remove(c))
@@ -314,7 +313,7 @@ namespace UnityEngine
             }
             foreach (var rb in GameObject.Live<Rigidbody>())
             {
-                rb.transform.position += rb.velocity * Time.deltaTime;
+                rb.transform.position += rb.velocity * deltaTime;
             }
             Input.KeysDown.Clear();
         }
