@@ -64,7 +64,7 @@ public class Level
         var sounds = Make("Sounds");
         Set(sounds.AddComponent<AudioOther>(), "_source", sounds.AddComponent<AudioSource>());
         var ambient = Make("Ambient");
-        Set(ambient.AddComponent<AuidoAmbient>(),
+        Set(ambient.AddComponent<AudioAmbient>(),
             "_source", ambient.AddComponent<AudioSource>(), "_winds", new[] { Clip("wind 1"), Clip("wind 2"), Clip("wind 3") });
 
         foreach (var name in new[] { "Snowdrift1", "Snowdrift2", "Snowdrift3" })

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class AuidoAmbient : MonoBehaviour
+public class AudioAmbient : MonoBehaviour
 {
     [SerializeField] private AudioClip[] _winds;
     [SerializeField] private AudioSource _source;
