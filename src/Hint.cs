@@ -5,13 +5,13 @@ public class Hint : MonoBehaviour
     /// <summary>
     /// Makes the hint show only on the first player entry.
     /// </summary>
-    private bool _flag = true;
+    private bool _isFirstEntry = true;
     [SerializeField] private GameObject _hintWindow;
     private void OnTriggerEnter(Collider other)
     {
-        if(other.CompareTag("Player") && _flag)
+        if(other.CompareTag("Player") && _isFirstEntry)
         {
-            _flag = false;
+            _isFirstEntry = false;
             _hintWindow.SetActive(true);
             // Pauses the game until CloseHint restores normal speed.
             Time.timeScale=0f;
