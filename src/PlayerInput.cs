@@ -19,7 +19,7 @@ public class PlayerInput : MonoBehaviour
 
     private void Update()
     {
-        IsMovePlayer();
+        MovePlayer();
         ActivateQuickRestartWindow();
         ActivateQuickReturnToMainMenu();
     }
@@ -33,7 +33,7 @@ public class PlayerInput : MonoBehaviour
         EventHandler.PlayerDie -= TurnOffInputScr;
         EventHandler.PlayerWin -= TurnOffInputScr;
     }
-    private void IsMovePlayer()
+    private void MovePlayer()
     {
         // GetAxis is smoothed, so small residual values still move the player until they decay to
         // zero.
