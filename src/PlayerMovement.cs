@@ -19,8 +19,8 @@ public class PlayerMovement : MonoBehaviour
     private void Update()
     {
        // The probe radius follows the ball scale; at scale 4 it reaches 4.1 units from the centre.
-       float distanse = transform.localScale.x + 0.1f;
-       _isGrounded = Physics.CheckSphere(transform.position, distanse, _groundLayer);
+       float distance = transform.localScale.x + 0.1f;
+       _isGrounded = Physics.CheckSphere(transform.position, distance, _groundLayer);
        
     }
     private void OnDisable()
