@@ -9,9 +9,9 @@ public class UI_SnowPointsWindow : MonoBehaviour
     private void Awake()
     {
         // Needs a TargetHouse in the scene during Awake, or this line throws.
-        float requiredSnowPointsConst = FindAnyObjectByType<TargetHouse>().GetRequiredSnowPoints();
+        float requiredSnowPoints = FindAnyObjectByType<TargetHouse>().GetRequiredSnowPoints();
         // Shows required + 1 because winning needs strictly more snow than the stored value.
-        _requiredSnowPoints.text = $"Необходимо: {(requiredSnowPointsConst + 1)}\n R для перезапуска";
+        _requiredSnowPoints.text = $"Необходимо: {(requiredSnowPoints + 1)}\n R для перезапуска";
         EventHandler.PlayerSnowPointsChange += ChangePlayerSnowPointsText;
     }
 
